@@ -3,6 +3,8 @@ using Microsoft.Windows.Design.Metadata;
 using Microsoft.Windows.Design.Features;
 using Brarera.BehaviorSupport.Silverlight.Design.Types;
 
+[assembly: ProvideMetadata(typeof(Brarera.BehaviorSupport.Silverlight.VisualStudio.Design.BehaviorSupportRegister))]
+
 namespace Brarera.BehaviorSupport.Silverlight.VisualStudio.Design
 {
     internal class BehaviorSupportRegister : IProvideAttributeTable

@@ -6,6 +6,8 @@ using Microsoft.Windows.Design.Interaction;
 using Microsoft.Windows.Design.Model;
 using System.Windows.Interactivity;
 
+[assembly: ProvideMetadata(typeof(Brarera.BehaviorSupport.Design.BehaviorSupportRegister))]
+
 namespace Brarera.BehaviorSupport.Design
 {
     class BehaviorSupportRegister : IProvideAttributeTable

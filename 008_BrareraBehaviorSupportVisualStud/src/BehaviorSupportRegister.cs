@@ -7,6 +7,8 @@ using Microsoft.Windows.Design.Features;
 using System.Windows.Controls;
 using System.Windows;
 
+[assembly: ProvideMetadata(typeof(Brarera.BehaviorSupport.VisualStudio.Design.BehaviorSupportRegister))]
+
 namespace Brarera.BehaviorSupport.VisualStudio.Design
 {
     /// <summary>

@@ -1,5 +1,6 @@
 using System.Windows.Interactivity;
 using System.Windows;
+using TriggerBase = System.Windows.Interactivity.TriggerBase;
 
 namespace Brarera.MVVM.PrismSupport.Interactivity
 {
