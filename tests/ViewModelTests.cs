@@ -27,6 +27,7 @@ namespace Brarera.Tests
             public string Name { get; set; }
             public string Age { get; set; }
             public int? Count { get; set; }
+            public int Level { get; set; }
             public string Unmatched { get; set; }
         }
 
@@ -35,6 +36,7 @@ namespace Brarera.Tests
             public string Name { get; set; }
             public int Age { get; set; }
             public int Count { get; set; }
+            public int? Level { get; set; }
 
             [AutoInit]
             public List<string> Notes { get; set; }
@@ -71,15 +73,16 @@ namespace Brarera.Tests
         }
 
         [Fact]
-        public void CopyToCopiesConvertsAndGivesValueTypesTheirDefaultForNull()
+        public void CopyToCopiesConvertsToNullableAndGivesValueTypesTheirDefaultForNull()
         {
             var target = new Target { Name = "old", Count = 5 };
 
-            ObjectUtils.CopyTo(new Source { Name = "Taro", Age = "12", Count = null }, target);
+            ObjectUtils.CopyTo(new Source { Name = "Taro", Age = "12", Count = null, Level = 3 }, target);
 
             Assert.Equal("Taro", target.Name);
             Assert.Equal(12, target.Age);
             Assert.Equal(0, target.Count);
+            Assert.Equal(3, target.Level);
             Assert.Throws<ArgumentNullException>(() => ObjectUtils.CopyTo(null, target));
         }
 

@@ -42,9 +42,10 @@ namespace KinkumaInstaller {
                     Console.WriteLine("ItemGroupがみつかりませんでした");
                     return;
                 }
-                // Adds every found reference again on each run, even if the project already has
-                // it.
-                igroup.Add(refs);
+                // References the project already has, by assembly name, are not added again, so a
+                // second run adds nothing.
+                var existing = proj.Descendants(NS + "Reference").Select(r => ((string)r.Attribute("Include")).Split(',')[0].Trim()).ToList();
+                igroup.Add(refs.Where(r => !existing.Contains((string)r.Attribute("Include"))));
                 // Save rewrites the whole project file.
                 proj.Save(prjPath);
 

@@ -15,14 +15,26 @@ namespace Brarera.BehaviorSupport.Design
         {
             // The query is lazy. It scans every assembly in the current AppDomain each time it is
             // enumerated, and keeps concrete, non-generic types with a public parameterless
-            // constructor.
+            // constructor. Types that cannot load are skipped.
             return from assm in AppDomain.CurrentDomain.GetAssemblies()
-                   from type in assm.GetTypes()
+                   from type in GetLoadableTypes(assm)
                    where targetBaseType.IsAssignableFrom(type)
                    where !type.IsGenericType
                    where !type.IsAbstract
                    where type.GetConstructor(Type.EmptyTypes) != null
                    select type;
+        }
+
+        private static IEnumerable<Type> GetLoadableTypes(Assembly assm)
+        {
+            try
+            {
+                return assm.GetTypes();
+            }
+            catch (ReflectionTypeLoadException ex)
+            {
+                return ex.Types.Where(t => t != null);
+            }
         }
     }
 }

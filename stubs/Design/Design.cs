@@ -33,9 +33,22 @@ namespace Microsoft.Windows.Design
         public IEnumerable<Type> GetTypes(Type baseType)
         {
             return from assembly in this.referencedAssemblies
-                   from type in assembly.GetTypes()
+                   from type in GetLoadableTypes(assembly)
                    where type != baseType && baseType.IsAssignableFrom(type)
                    select type;
+        }
+
+        // A referenced assembly whose dependencies are missing still gives the types that load.
+        private static IEnumerable<Type> GetLoadableTypes(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException ex)
+            {
+                return ex.Types.Where(t => t != null);
+            }
         }
     }
 }

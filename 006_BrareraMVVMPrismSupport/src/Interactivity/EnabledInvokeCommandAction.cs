@@ -45,8 +45,9 @@ namespace Brarera.MVVM.PrismSupport.Interactivity
         protected override void Invoke(object parameter)
         {
             // CanExecute is checked again here because the element is not disabled while
-            // IsApplyEnable is false.
-            if (this.Command.CanExecute(this.CommandParameter))
+            // IsApplyEnable is false. Without a command, such as before its binding resolves,
+            // nothing runs.
+            if (this.Command != null && this.Command.CanExecute(this.CommandParameter))
             {
                 this.Command.Execute(this.CommandParameter);
             }

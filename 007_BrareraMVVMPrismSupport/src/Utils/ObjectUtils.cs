@@ -53,9 +53,10 @@ namespace Brarera.MVVM.PrismSupport.Utils
 				}
 				else
 				{
-					// Differing types go through Convert.ChangeType, e.g. string "12" to int 12.
-					// It throws when no conversion exists.
-					setValue = Convert.ChangeType(sourceValue, e.targetProperty.PropertyType, null);
+					// Differing types go through Convert.ChangeType, e.g. string "12" to int 12; a
+					// nullable target converts to its underlying type. It throws when no conversion
+					// exists.
+					setValue = Convert.ChangeType(sourceValue, Nullable.GetUnderlyingType(e.targetProperty.PropertyType) ?? e.targetProperty.PropertyType, null);
 				}
 
 				e.targetProperty.SetValue(target, setValue, null);
