@@ -39,8 +39,8 @@ namespace Brarera.Tests
         [Fact]
         public void LoadedAssembliesResolverSkipsTypesThatCannotLoad()
         {
-            // A domain of its own, where the designer assembly that 005's menu provider derives
-            // from is missing.
+            // A domain of its own, where the designer assembly that the older extension's menu
+            // provider derives from is missing.
             var folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(folder);
             foreach (var file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll").Where(f => Path.GetFileName(f) != "Microsoft.Windows.Design.dll"))
