@@ -69,9 +69,9 @@ namespace Brarera.BehaviorSupport.Design.Commons
                 {
                     // Triggers is an attached collection on Interaction, read through the selected
                     // element's model.
-                    var tirggerCollection = primarySelection.Properties[Identifiers.TriggersProperty].Collection;
+                    var triggerCollection = primarySelection.Properties[Identifiers.TriggersProperty].Collection;
 
-                    if (tirggerCollection == null)
+                    if (triggerCollection == null)
                     {
                         // Returning here disposes the scope without Complete, so nothing is
                         // written.
@@ -79,7 +79,7 @@ namespace Brarera.BehaviorSupport.Design.Commons
                         return;
                     }
 
-                    tirggerCollection.Add(triggerAndAction);
+                    triggerCollection.Add(triggerAndAction);
                     scope.Complete();
                 }
             }

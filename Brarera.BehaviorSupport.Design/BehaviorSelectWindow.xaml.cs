@@ -18,13 +18,13 @@ namespace Brarera.BehaviorSupport.Design
         {
             InitializeComponent();
 
-            this.listBox1.ItemsSource = TypeResolver.ResolveInheritTypes(typeof(Behavior));
+            this.behaviorsListBox.ItemsSource = TypeResolver.ResolveInheritTypes(typeof(Behavior));
         }
 
 
         public Behavior CreateSelectedBehavior()
         {
-            var type = this.listBox1.SelectedItem as Type;
+            var type = this.behaviorsListBox.SelectedItem as Type;
             // Returns null when nothing is selected, and the caller then adds nothing.
             if (type == null)
             {
@@ -36,12 +36,12 @@ namespace Brarera.BehaviorSupport.Design
             return (type.GetConstructor(Type.EmptyTypes).Invoke(null)) as Behavior;
         }
 
-        private void button1_Click(object sender, RoutedEventArgs e)
+        private void okButton_Click(object sender, RoutedEventArgs e)
         {
             this.DialogResult = true;
         }
 
-        private void button2_Click(object sender, RoutedEventArgs e)
+        private void cancelButton_Click(object sender, RoutedEventArgs e)
         {
             this.DialogResult = false;
         }

@@ -41,12 +41,12 @@ namespace Brarera.BehaviorSupport.Design.Commons.Editors
 
             // Suggestions must be filled before the text is set so the editable combo shows the
             // current value.
-            this.RefleshEventNames(propertyValue);
+            this.RefreshEventNames(propertyValue);
 
             comboBoxEventNames.Text = propertyValue.StringValue;
         }
 
-        private void RefleshEventNames(Microsoft.Windows.Design.PropertyEditing.PropertyValue propertyValue)
+        private void RefreshEventNames(Microsoft.Windows.Design.PropertyEditing.PropertyValue propertyValue)
         {
             if (propertyValue == null)
             {
@@ -84,7 +84,7 @@ namespace Brarera.BehaviorSupport.Design.Commons.Editors
                 return;
             }
 
-            this.RefleshEventNames(this.DataContext as Microsoft.Windows.Design.PropertyEditing.PropertyValue);
+            this.RefreshEventNames(this.DataContext as Microsoft.Windows.Design.PropertyEditing.PropertyValue);
         }
 
         private void SetBinding()

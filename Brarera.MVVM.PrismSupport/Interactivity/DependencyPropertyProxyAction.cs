@@ -7,7 +7,7 @@ using System.Reflection;
 namespace Brarera.MVVM.PrismSupport.Interactivity
 {
 	/// <summary>
-	/// DependecnyPropertyへの参照をProxyしてViewModelにバインドするために使用。
+	/// DependencyPropertyへの参照をProxyしてViewModelにバインドするために使用。
 	/// トリガーが発火するとターゲットプロパティの値をValueに反映する。
 	/// </summary>
 	[ContentProperty("Value")]

@@ -9,7 +9,7 @@ namespace Brarera.MVVM.PrismSupport.Interactivity
 	/// Invoke SaveFileDialog
 	/// </summary>
 	/// <example>
-	/// <[pin:i]:SaveFileDialogAction Title="Save File" Filter="*.* すべてのファイル(*.*)|*.*" />
+	/// <i:SaveFileDialogAction Title="Save File" Filter="*.* すべてのファイル(*.*)|*.*" />
 	/// </example>
 	public class SaveFileDialogAction : DispatcherTriggerAction
 	{
@@ -206,10 +206,10 @@ namespace Brarera.MVVM.PrismSupport.Interactivity
 			// A context that is not a SaveFileDialogConfirmation is replaced by one shared empty
 			// instance. Its null members let every setting fall through to the action or the
 			// dialog default, and the guarded copies below skip it.
-			var n = (e.Context as SaveFileDialogConfirmation) ?? NullObject;
+			var request = (e.Context as SaveFileDialogConfirmation) ?? NullObject;
 			var dlg = new Microsoft.Win32.SaveFileDialog();
 
-			this.ApplyMessagePropertyeValues(n, dlg);
+			this.ApplyMessagePropertyValues(request, dlg);
 
 			// Any Confirmation context receives the result, not only the save-dialog request type.
 			var confirmation = e.Context as Confirmation;
@@ -222,100 +222,100 @@ namespace Brarera.MVVM.PrismSupport.Interactivity
 
 			// The results must be copied back before the callback, so the view model sees the
 			// chosen file when it resumes.
-			this.ApplyDialogPropertyValues(n, dlg, dialogResult);
+			this.ApplyDialogPropertyValues(request, dlg, dialogResult);
 			e.Callback();
 		}
 
-		private void ApplyMessagePropertyeValues(SaveFileDialogConfirmation n, Microsoft.Win32.SaveFileDialog dlg)
+		private void ApplyMessagePropertyValues(SaveFileDialogConfirmation request, Microsoft.Win32.SaveFileDialog dlg)
 		{
 			// Each setting is taken from the request first, then from the action's markup value,
 			// then from the dialog's own default. For example, with request Title null and action
 			// Title "Save File", the dialog shows "Save File".
-			dlg.CreatePrompt = n.CreatePrompt ?? this.CreatePrompt ?? dlg.CreatePrompt;
-			dlg.OverwritePrompt = n.OverwritePrompt ?? this.OverwritePrompt ?? dlg.OverwritePrompt;
-			dlg.AddExtension = n.AddExtension ?? this.AddExtension ?? dlg.AddExtension;
-			dlg.CheckFileExists = n.CheckFileExists ?? this.CheckFileExists ?? dlg.CheckFileExists;
-			dlg.CheckPathExists = n.CheckPathExists ?? this.CheckPathExists ?? dlg.CheckPathExists;
-			dlg.DefaultExt = n.DefaultExt ?? this.DefaultExt ?? dlg.DefaultExt;
-			dlg.DereferenceLinks = n.DereferenceLinks ?? this.DereferenceLinks ?? dlg.DereferenceLinks;
-			dlg.FileName = n.FileName ?? this.FileName ?? dlg.FileName;
-			dlg.Filter = n.Filter ?? this.Filter ?? dlg.Filter;
-			dlg.FilterIndex = n.FilterIndex ?? this.FilterIndex ?? dlg.FilterIndex;
-			dlg.InitialDirectory = n.InitialDirectory ?? this.InitialDirectory ?? dlg.InitialDirectory;
-			dlg.RestoreDirectory = n.RestoreDirectory ?? this.RestoreDirectory ?? dlg.RestoreDirectory;
-			dlg.Title = n.Title ?? this.Title ?? dlg.Title;
-			dlg.ValidateNames = n.ValidateNames ?? this.ValidateNames ?? dlg.ValidateNames;
-			dlg.CustomPlaces = n.CustomPlaces ?? this.CustomPlaces ?? dlg.CustomPlaces;
-			dlg.Tag = n.Tag ?? this.Tag ?? dlg.Tag;
+			dlg.CreatePrompt = request.CreatePrompt ?? this.CreatePrompt ?? dlg.CreatePrompt;
+			dlg.OverwritePrompt = request.OverwritePrompt ?? this.OverwritePrompt ?? dlg.OverwritePrompt;
+			dlg.AddExtension = request.AddExtension ?? this.AddExtension ?? dlg.AddExtension;
+			dlg.CheckFileExists = request.CheckFileExists ?? this.CheckFileExists ?? dlg.CheckFileExists;
+			dlg.CheckPathExists = request.CheckPathExists ?? this.CheckPathExists ?? dlg.CheckPathExists;
+			dlg.DefaultExt = request.DefaultExt ?? this.DefaultExt ?? dlg.DefaultExt;
+			dlg.DereferenceLinks = request.DereferenceLinks ?? this.DereferenceLinks ?? dlg.DereferenceLinks;
+			dlg.FileName = request.FileName ?? this.FileName ?? dlg.FileName;
+			dlg.Filter = request.Filter ?? this.Filter ?? dlg.Filter;
+			dlg.FilterIndex = request.FilterIndex ?? this.FilterIndex ?? dlg.FilterIndex;
+			dlg.InitialDirectory = request.InitialDirectory ?? this.InitialDirectory ?? dlg.InitialDirectory;
+			dlg.RestoreDirectory = request.RestoreDirectory ?? this.RestoreDirectory ?? dlg.RestoreDirectory;
+			dlg.Title = request.Title ?? this.Title ?? dlg.Title;
+			dlg.ValidateNames = request.ValidateNames ?? this.ValidateNames ?? dlg.ValidateNames;
+			dlg.CustomPlaces = request.CustomPlaces ?? this.CustomPlaces ?? dlg.CustomPlaces;
+			dlg.Tag = request.Tag ?? this.Tag ?? dlg.Tag;
 		}
 
 		/// <summary>
 		/// Copies the dialog state after it closes into the request, unless it is the shared empty
 		/// instance, and into the action.
 		/// </summary>
-		private void ApplyDialogPropertyValues(SaveFileDialogConfirmation n, Microsoft.Win32.SaveFileDialog dlg, bool dialogResult)
+		private void ApplyDialogPropertyValues(SaveFileDialogConfirmation request, Microsoft.Win32.SaveFileDialog dlg, bool dialogResult)
 		{
 			// Results are written to the action as well as the request. Because they are no longer
 			// null afterwards, one invocation's values become the action's fallbacks for the next.
 			// For example, the last chosen FileName prefills the next dialog when the request
 			// leaves it null.
-			if (n != NullObject) n.CreatePrompt = dlg.CreatePrompt;
+			if (request != NullObject) request.CreatePrompt = dlg.CreatePrompt;
 			this.CreatePrompt = dlg.CreatePrompt;
 
-			if (n != NullObject) n.OverwritePrompt = dlg.OverwritePrompt;
+			if (request != NullObject) request.OverwritePrompt = dlg.OverwritePrompt;
 			this.OverwritePrompt = dlg.OverwritePrompt;
 
-			if (n != NullObject) n.AddExtension = dlg.AddExtension;
+			if (request != NullObject) request.AddExtension = dlg.AddExtension;
 			this.AddExtension = dlg.AddExtension;
 
-			if (n != NullObject) n.CheckFileExists = dlg.CheckFileExists;
+			if (request != NullObject) request.CheckFileExists = dlg.CheckFileExists;
 			this.CheckFileExists = dlg.CheckFileExists;
 
-			if (n != NullObject) n.CheckPathExists = dlg.CheckPathExists;
+			if (request != NullObject) request.CheckPathExists = dlg.CheckPathExists;
 			this.CheckPathExists = dlg.CheckPathExists;
 
-			if (n != NullObject) n.DefaultExt = dlg.DefaultExt;
+			if (request != NullObject) request.DefaultExt = dlg.DefaultExt;
 			this.DefaultExt = dlg.DefaultExt;
 
-			if (n != NullObject) n.DereferenceLinks = dlg.DereferenceLinks;
+			if (request != NullObject) request.DereferenceLinks = dlg.DereferenceLinks;
 			this.DereferenceLinks = dlg.DereferenceLinks;
 
 			// SafeFileName, SafeFileNames and FileNames are only read back from the dialog and are
 			// never applied to it.
-			if (n != NullObject) n.SafeFileName = dlg.SafeFileName;
+			if (request != NullObject) request.SafeFileName = dlg.SafeFileName;
 			this.SafeFileName = dlg.SafeFileName;
 
-			if (n != NullObject) n.SafeFileNames = dlg.SafeFileNames;
+			if (request != NullObject) request.SafeFileNames = dlg.SafeFileNames;
 			this.SafeFileNames = dlg.SafeFileNames;
 
-			if (n != NullObject) n.FileName = dlg.FileName;
+			if (request != NullObject) request.FileName = dlg.FileName;
 			this.FileName = dlg.FileName;
 
-			if (n != NullObject) n.FileNames = dlg.FileNames;
+			if (request != NullObject) request.FileNames = dlg.FileNames;
 			this.FileNames = dlg.FileNames;
 
-			if (n != NullObject) n.Filter = dlg.Filter;
+			if (request != NullObject) request.Filter = dlg.Filter;
 			this.Filter = dlg.Filter;
 
-			if (n != NullObject) n.FilterIndex = dlg.FilterIndex;
+			if (request != NullObject) request.FilterIndex = dlg.FilterIndex;
 			this.FilterIndex = dlg.FilterIndex;
 
-			if (n != NullObject) n.InitialDirectory = dlg.InitialDirectory;
+			if (request != NullObject) request.InitialDirectory = dlg.InitialDirectory;
 			this.InitialDirectory = dlg.InitialDirectory;
 
-			if (n != NullObject) n.RestoreDirectory = dlg.RestoreDirectory;
+			if (request != NullObject) request.RestoreDirectory = dlg.RestoreDirectory;
 			this.RestoreDirectory = dlg.RestoreDirectory;
 
-			if (n != NullObject) n.Title = dlg.Title;
+			if (request != NullObject) request.Title = dlg.Title;
 			this.Title = dlg.Title;
 
-			if (n != NullObject) n.ValidateNames = dlg.ValidateNames;
+			if (request != NullObject) request.ValidateNames = dlg.ValidateNames;
 			this.ValidateNames = dlg.ValidateNames;
 
-			if (n != NullObject) n.CustomPlaces = dlg.CustomPlaces;
+			if (request != NullObject) request.CustomPlaces = dlg.CustomPlaces;
 			this.CustomPlaces = dlg.CustomPlaces;
 
-			if (n != NullObject) n.Tag = dlg.Tag;
+			if (request != NullObject) request.Tag = dlg.Tag;
 			this.Tag = dlg.Tag;
 
 			if (!dialogResult)
@@ -323,7 +323,7 @@ namespace Brarera.MVVM.PrismSupport.Interactivity
 				// On cancel the file name is cleared on both the request and the action, so a
 				// cancelled dialog does not hand back the name the dialog was opened with.
 				// FileNames and SafeFileName keep what the dialog held.
-				n.FileName = this.FileName = null;
+				request.FileName = this.FileName = null;
 			}
 		}
 	}

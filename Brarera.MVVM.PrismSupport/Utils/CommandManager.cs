@@ -16,14 +16,14 @@ namespace Brarera.MVVM.PrismSupport.Utils
 		{
 			// Handlers are held only weakly, so a subscriber must keep its own reference to the
 			// delegate or it may be collected and never called.
-			add { canExecuteChangeds.Add(new System.WeakReference(value)); }
-			remove { canExecuteChangeds.RemoveAll(wr => (wr.Target as System.EventHandler) == value); }
+			add { requerySuggestedHandlers.Add(new System.WeakReference(value)); }
+			remove { requerySuggestedHandlers.RemoveAll(wr => (wr.Target as System.EventHandler) == value); }
 		}
 
 		/// <summary>
 		/// RequerySuggested用のイベントハンドラリスト
 		/// </summary>
-		private static List<System.WeakReference> canExecuteChangeds = new List<System.WeakReference>();
+		private static List<System.WeakReference> requerySuggestedHandlers = new List<System.WeakReference>();
 
 		/// <summary>
 		/// RequerySuggestedイベントを発行する為の
@@ -31,13 +31,13 @@ namespace Brarera.MVVM.PrismSupport.Utils
 		/// </summary>
 		public static void InvalidateRequerySuggested()
 		{
-			lock (canExecuteChangeds)
+			lock (requerySuggestedHandlers)
 			{
 				// Walks backwards so that RemoveAt of dead entries does not shift entries not yet
 				// visited.
-				for (int i = canExecuteChangeds.Count - 1; i >= 0; i--)
+				for (int i = requerySuggestedHandlers.Count - 1; i >= 0; i--)
 				{
-					System.WeakReference wr = canExecuteChangeds[i];
+					System.WeakReference wr = requerySuggestedHandlers[i];
 					if (wr.IsAlive)
 					{
 						System.EventHandler eh = wr.Target as System.EventHandler;
@@ -48,7 +48,7 @@ namespace Brarera.MVVM.PrismSupport.Utils
 					}
 					else
 					{
-						canExecuteChangeds.RemoveAt(i);
+						requerySuggestedHandlers.RemoveAt(i);
 					}
 				}
 			}

@@ -145,11 +145,11 @@ namespace Brarera.MVVM.PrismSupport.ViewModels
         {
             // The name must be a public non-indexed property of the runtime type; any other name,
             // including null, throws here.
-            var values = this.PropertyCache[propertyName].GetValue(this, null);
+            var value = this.PropertyCache[propertyName].GetValue(this, null);
             var errorResults = new List<ValidationResult>();
 
             // MemberName selects the property whose validation attributes apply.
-            if (!Validator.TryValidateProperty(values, new ValidationContext(this, null, null) { MemberName = propertyName }, errorResults))
+            if (!Validator.TryValidateProperty(value, new ValidationContext(this, null, null) { MemberName = propertyName }, errorResults))
             {
                 this.Errors.SetErrors(
                     propertyName,

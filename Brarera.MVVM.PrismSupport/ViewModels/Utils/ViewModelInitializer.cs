@@ -19,10 +19,10 @@ namespace Brarera.MVVM.PrismSupport.ViewModels.Utils
 			{
 				throw new ArgumentNullException("viewModel");
 			}
-			var viewModelType = ViewModelReflectionUtil.GetViewModelInfo(viewModel.GetType());
+			var viewModelInfo = ViewModelReflectionUtil.GetViewModelInfo(viewModel.GetType());
 
 			// 自動Initプロパティを初期化
-			foreach (var keyValue in viewModelType.AutoInitCommands)
+			foreach (var keyValue in viewModelInfo.AutoInitCommands)
 			{
 				// Commands are created before the loop below reads the command properties, so
 				// auto-created ones get hooked too.
@@ -30,7 +30,7 @@ namespace Brarera.MVVM.PrismSupport.ViewModels.Utils
 			}
 
 			// RequerySuggestedを埋め込む
-			foreach (var command in viewModelType.CommandProperties.Values.Select(e => (DelegateCommandBase)e.GetValue(viewModel, null)))
+			foreach (var command in viewModelInfo.CommandProperties.Values.Select(e => (DelegateCommandBase)e.GetValue(viewModel, null)))
 			{
 				var handler = MakeEventHandler(command);
 				CommandManager.RequerySuggested += handler;
