@@ -1,7 +1,4 @@
 using System;
-using Microsoft.Windows.Design.PropertyEditing;
-using Microsoft.Windows.Design.Metadata;
-using System.Reflection;
 
 namespace Brarera.BehaviorSupport.Design.Commons
 {
@@ -11,8 +8,7 @@ namespace Brarera.BehaviorSupport.Design.Commons
         {
             // Relies on the parameterless constructor guaranteed by GetTypesHasDefaultConstructor;
             // another type would make GetConstructor return null.
-            var behavior = behaviorType.GetConstructor(Type.EmptyTypes).Invoke(null);
-            return behavior;
+            return behaviorType.GetConstructor(Type.EmptyTypes).Invoke(null);
         }
 
         public static object CreateTriggerAction(Type triggerType, Type actionType)

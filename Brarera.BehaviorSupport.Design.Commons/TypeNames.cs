@@ -1,5 +1,3 @@
-using Brarera.BehaviorSupport.Design.Commons.Editors;
-
 namespace Brarera.BehaviorSupport.Design.Commons
 {
     public static class TypeNames

@@ -1,4 +1,3 @@
-using Brarera.BehaviorSupport.Design.Commons;
 using Microsoft.Windows.Design.Metadata;
 using Microsoft.Windows.Design.Features;
 using Brarera.BehaviorSupport.Silverlight.Design.Types;

@@ -1,10 +1,8 @@
 using Microsoft.Windows.Design.Metadata;
-using System.Windows.Interactivity;
 using Microsoft.Windows.Design;
 using Microsoft.Windows.Design.PropertyEditing;
 using Brarera.BehaviorSupport.Design.Commons.Editors;
 using Microsoft.Windows.Design.Features;
-using System.Windows.Controls;
 using System.Windows;
 
 [assembly: ProvideMetadata(typeof(Brarera.BehaviorSupport.VisualStudio.Design.BehaviorSupportRegister))]
@@ -21,16 +19,16 @@ namespace Brarera.BehaviorSupport.VisualStudio.Design
         {
             get
             {
-                AttributeTableBuilder attrTblBuilder = new AttributeTableBuilder();
+                AttributeTableBuilder builder = new AttributeTableBuilder();
 
                 // Registering on FrameworkElement gives every UI element the behavior context
                 // menu, since the feature applies to derived types too.
-                attrTblBuilder.AddCustomAttributes(typeof(FrameworkElement), new FeatureAttribute(typeof(BehaviorPrimarySelectionContextMenuProvider)));
+                builder.AddCustomAttributes(typeof(FrameworkElement), new FeatureAttribute(typeof(BehaviorPrimarySelectionContextMenuProvider)));
                 // The editor is bound only to the EventName property of the Interactivity
                 // EventTrigger, not to other trigger types.
-                attrTblBuilder.AddCustomAttributes(typeof(System.Windows.Interactivity.EventTrigger), "EventName", PropertyValueEditor.CreateEditorAttribute(typeof(EventNamePropertyEditor)));
+                builder.AddCustomAttributes(typeof(System.Windows.Interactivity.EventTrigger), "EventName", PropertyValueEditor.CreateEditorAttribute(typeof(EventNamePropertyEditor)));
 
-                return attrTblBuilder.CreateTable();
+                return builder.CreateTable();
             }
         }
     }

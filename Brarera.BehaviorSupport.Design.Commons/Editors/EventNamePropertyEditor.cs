@@ -14,7 +14,7 @@ namespace Brarera.BehaviorSupport.Design.Commons.Editors
             : base()
         {
             // The inline template hosts EventNamePropertyEditorView, which suggests event names.
-            this.InlineEditorTemplate = (DataTemplate)(res.Template);
+            this.InlineEditorTemplate = res.Template;
         }
     }
 }

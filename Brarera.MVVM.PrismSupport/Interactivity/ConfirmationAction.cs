@@ -10,7 +10,7 @@ namespace Brarera.MVVM.PrismSupport.Interactivity
     {
         protected override void InvokeAction(InteractionRequestedEventArgs e)
         {
-            var confirmation = e.Context as Microsoft.Practices.Prism.Interactivity.InteractionRequest.Confirmation;
+            var confirmation = e.Context as Confirmation;
 
             // Any other context type is rejected rather than shown.
             if (confirmation == null)

@@ -1,5 +1,4 @@
 using Microsoft.Practices.Prism.Interactivity.InteractionRequest;
-using System.Windows.Interactivity;
 
 namespace Brarera.MVVM.PrismSupport.Interactivity
 {

@@ -8,22 +8,20 @@ namespace Brarera.MVVM.PrismSupport.Interactivity
 		public static readonly DependencyProperty CommandProperty = DependencyProperty.Register("Command", typeof(ICommand), typeof(EnabledInvokeCommandAction), new PropertyMetadata((DependencyObject s, DependencyPropertyChangedEventArgs e) =>
 		{
             ((EnabledInvokeCommandAction)s).CommandChanged(e);
-            return;
 		}));
 		public static readonly DependencyProperty CommandParameterProperty = DependencyProperty.Register("CommandParameter", typeof(object), typeof(EnabledInvokeCommandAction), new PropertyMetadata());
 		public static readonly DependencyProperty IsApplyEnableProperty = DependencyProperty.Register("IsApplyEnable", typeof(bool), typeof(EnabledInvokeCommandAction), new PropertyMetadata(true, (DependencyObject s, DependencyPropertyChangedEventArgs e) =>
 		{
             ((EnabledInvokeCommandAction)s).IsApplyEnableChanged(e);
-            return;
 		}));
         /// <summary>
         /// One delegate instance lives as long as the action. That way -= removes exactly what +=
         /// added, and commands that hold handlers weakly keep calling it.
         /// </summary>
-        private EventHandler CanExecuteEventHandler;
+        private EventHandler canExecuteEventHandler;
         public EnabledInvokeCommandAction()
         {
-            CanExecuteEventHandler = Command_CanExecuteChanged;
+            canExecuteEventHandler = Command_CanExecuteChanged;
         }
         public ICommand Command
         {
@@ -59,13 +57,13 @@ namespace Brarera.MVVM.PrismSupport.Interactivity
 
             if (old != null)
             {
-                old.CanExecuteChanged -= this.CanExecuteEventHandler;
+                old.CanExecuteChanged -= this.canExecuteEventHandler;
             }
             // The command is watched only while IsApplyEnable is true. IsApplyEnableChanged adds
             // or drops the subscription later.
             if (@new != null && this.IsApplyEnable)
             {
-                @new.CanExecuteChanged += this.CanExecuteEventHandler;
+                @new.CanExecuteChanged += this.canExecuteEventHandler;
             }
         }
         private void IsApplyEnableChanged(DependencyPropertyChangedEventArgs e)
@@ -77,10 +75,10 @@ namespace Brarera.MVVM.PrismSupport.Interactivity
 
             // Removing first means repeated true values never subscribe twice. Removing an absent
             // handler does nothing.
-            this.Command.CanExecuteChanged -= this.CanExecuteEventHandler;
+            this.Command.CanExecuteChanged -= this.canExecuteEventHandler;
             if ((bool)e.NewValue)
             {
-                this.Command.CanExecuteChanged += this.CanExecuteEventHandler;
+                this.Command.CanExecuteChanged += this.canExecuteEventHandler;
             }
         }
 

@@ -1,9 +1,5 @@
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Ink;
-using System.Windows.Media.Animation;
 using Microsoft.Practices.Prism.Interactivity.InteractionRequest;
-using System.Windows.Interactivity;
 
 namespace Brarera.MVVM.PrismSupport.Interactivity
 {

@@ -8,8 +8,8 @@ namespace Brarera.MVVM.PrismSupport.ViewModels.Utils
 {
     internal static class DelegateCommandFactory
     {
-        private static readonly Func<bool> TrueDelegate = new Func<bool>(() => { return true; });
-        private static readonly Func<object, bool> ParamTrueDelegate = new Func<object, bool>((_) => { return true; });
+        private static readonly Func<bool> TrueDelegate = () => true;
+        private static readonly Func<object, bool> ParamTrueDelegate = _ => true;
 
         private static readonly Dictionary<Type, Tuple<Type, Type, Type>> CommandTypeCache;
 
@@ -17,7 +17,7 @@ namespace Brarera.MVVM.PrismSupport.ViewModels.Utils
         {
             CommandTypeCache = new Dictionary<Type, Tuple<Type, Type, Type>>();
             // void is pre-seeded because it cannot be a generic argument.
-            CommandTypeCache[typeof(void)] = Tuple.Create<Type, Type, Type>(typeof(DelegateCommand), typeof(Action), typeof(Func<bool>));
+            CommandTypeCache[typeof(void)] = Tuple.Create(typeof(DelegateCommand), typeof(Action), typeof(Func<bool>));
         }
 
         internal static void CreateAndSetCommand(ViewModelBase viewModel, ViewModelCommandInfo info)
@@ -56,7 +56,7 @@ namespace Brarera.MVVM.PrismSupport.ViewModels.Utils
                 var actionType = typeof(Action<>).MakeGenericType(paramType);
                 var funcType = typeof(Func<,>).MakeGenericType(paramType, typeof(bool));
 
-                var t = Tuple.Create<Type, Type, Type>(commandType, actionType, funcType);
+                var t = Tuple.Create(commandType, actionType, funcType);
                 CommandTypeCache.Add(paramType, t);
 
                 return t;
